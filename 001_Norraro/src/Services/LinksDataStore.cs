@@ -155,7 +155,7 @@ namespace Norraro.Services
 
             try
             {
-                var uri = new Uri("https://www.cookingfair.example/app/link.php");
+                var uri = new Uri(Settings.CookingFairServer + "/app/link.php");
                 var response = await client.GetAsync(uri);
 
                 if (response.IsSuccessStatusCode)

@@ -34,7 +34,7 @@ namespace Norraro.Services
 
             try
             {
-                var uri = new Uri("https://www.foodfair.example/app/video.php");
+                var uri = new Uri(Settings.FoodFairServer + "/app/video.php");
                 var response = await client.GetAsync(uri);
                 if (response.IsSuccessStatusCode)
                 {

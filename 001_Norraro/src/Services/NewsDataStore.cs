@@ -71,7 +71,7 @@ namespace Norraro.Services
 
             try
             {
-                var uri = new Uri("https://www.foodfair.example/app/news.php");
+                var uri = new Uri(Settings.FoodFairServer + "/app/news.php");
                 var response = await client.GetAsync(uri);
                 if (response.IsSuccessStatusCode)
                 {
@@ -108,7 +108,7 @@ namespace Norraro.Services
             // next call.
             if (item != null && !item.DetailsLoaded)
             {
-                var uri = new Uri($"https://www.foodfair.example/app/news-dettaglio.php?id={item.Id}");
+                var uri = new Uri($"{Settings.FoodFairServer}/app/news-dettaglio.php?id={item.Id}");
                 // This request is outside the try, so a network exception propagates to the
                 // caller, unlike a parse failure.
                 var response = await client.GetAsync(uri);

@@ -31,7 +31,7 @@ namespace Norraro.Services
 
             try
             {
-                var uri = new Uri("https://www.foodfair.example/app/partners.php");
+                var uri = new Uri(Settings.FoodFairServer + "/app/partners.php");
                 var response = await client.GetAsync(uri);
                 if (response.IsSuccessStatusCode)
                 {

@@ -38,7 +38,7 @@ namespace Norraro.Services
         private async Task<VinumApiData> ReloadData()
         {
             try {
-                var uri = new Uri("https://www.foodfair.example/app/vinum2.php");
+                var uri = new Uri(Settings.FoodFairServer + "/app/vinum2.php");
                 var response = await client.GetAsync(uri);
                 if (response.IsSuccessStatusCode)
                 {

@@ -1,3 +1,4 @@
+using Norraro.Models;
 using Norraro.Views;
 using System;
 using System.Threading.Tasks;
@@ -42,22 +43,22 @@ namespace Norraro.Views
                             MenuPages.Add(id, new NavigationPage(new HomePage()));
                         }
                         break;
-                    case (int)MenuItemType.Exhibitors:
+                    case (int)MenuItemType.Espositori:
                         {
                             MenuPages.Add(id, new NavigationPage(new ExhibitorsPage()));
                         }
                         break;
-                    case (int)MenuItemType.Program:
+                    case (int)MenuItemType.Programma:
                         {
                             MenuPages.Add(id, new NavigationPage(new ProgramPage()));
                         }
                         break;
-                    case (int)MenuItemType.Guests:
+                    case (int)MenuItemType.Ospiti:
                         {
                             MenuPages.Add(id, new NavigationPage(new GuestsPage()));
                         }
                         break;
-                    case (int)MenuItemType.Map:
+                    case (int)MenuItemType.Mappa:
                         {
                             MenuPages.Add(id, new NavigationPage(new MapPage()));
                         }
@@ -72,7 +73,7 @@ namespace Norraro.Views
                             MenuPages.Add(id, new NavigationPage(new MediaPage()));
                         }
                         break;
-                    case (int)MenuItemType.Visit:
+                    case (int)MenuItemType.Visitare:
                         {
                             MenuPages.Add(id, new NavigationPage(new VisitPage()));
                         }

@@ -1,4 +1,5 @@
 using System;
+using Norraro.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -34,7 +35,7 @@ namespace Norraro.Views
 		async void MediaTapped(object sender, EventArgs e) { await RootPage.NavigateFromMenu((int)MenuItemType.Media); }
 		async void PartnersTapped(object sender, EventArgs e) { await RootPage.NavigateFromMenu((int)MenuItemType.Partners); }
 		async void VinumTapped(object sender, EventArgs e) { await RootPage.NavigateFromMenu((int)MenuItemType.Vinum); }
-		async void BeerAndCoTapped(object sender, EventArgs e) { await RootPage.NavigateFromMenu((int)MenuItemType.BeerAndCo); }
+		async void BeerAndCoTapped(object sender, EventArgs e) { await RootPage.NavigateFromMenu((int)MenuItemType.BeerNCo); }
 		/// <summary>
 		/// Unlike the entries above, this does not navigate within the app.
 		/// </summary>
