@@ -25,20 +25,25 @@ namespace Norraro.Tests
         /// </summary>
         public static FairServer Serve(params (string endpoint, string json)[] changes)
         {
-            var folder = Path.Combine(Path.GetTempPath(), "norraro-data-" + Guid.NewGuid());
+            var folder = DataFolder = Path.Combine(Path.GetTempPath(), "norraro-data-" + Guid.NewGuid());
             Directory.CreateDirectory(folder);
             foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "data")))
                 File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
             foreach (var (endpoint, json) in changes)
-                Change(folder, endpoint, json);
+                Change(endpoint, json);
             var server = new FairServer(folder);
             Settings.CookingFairServer = Settings.FoodFairServer = server.Address;
             return server;
         }
 
-        public static void Change(string folder, string endpoint, string json)
+        /// <summary>
+        /// The data folder of the last server started.
+        /// </summary>
+        public static string DataFolder { get; private set; }
+
+        public static void Change(string endpoint, string json)
         {
-            var file = Path.Combine(folder, endpoint + ".json");
+            var file = Path.Combine(DataFolder, endpoint + ".json");
             if (json == null)
                 File.Delete(file);
             else
@@ -81,6 +86,11 @@ namespace Norraro.Tests
                 await Task.Delay(50);
             }
             throw new TimeoutException("waited 10 s");
+        }
+
+        public static T Find<T>(Element root, Func<T, bool> match = null) where T : Element
+        {
+            return Descendants(root).OfType<T>().First(e => match == null || match(e));
         }
 
         public static Page Shown(MainPage mainPage) => ((NavigationPage)mainPage.Detail).CurrentPage;

@@ -41,10 +41,9 @@ namespace Norraro.Views
         private void UpdateGrid() {
             #region Cleanup
 
-            // Walks backwards so removals don't shift unvisited indexes, and starts at Count - 2
-            // so the last child is never checked; in a freshly built grid that last child is the
-            // "COMING SOON" label, which must stay.
-            for (int i = companiesGrid.Children.Count - 2; i >= 0; i--) {
+            // Walks backwards so removals don't shift unvisited indexes; the "COMING SOON" label
+            // stays, as it is not a StackLayout.
+            for (int i = companiesGrid.Children.Count - 1; i >= 0; i--) {
                 // Only StackLayouts added by earlier rebuilds are removed, and they are matched by
                 // exact type, so any other child declared in XAML is kept.
                 if (companiesGrid.Children[i].GetType() == typeof(StackLayout))
