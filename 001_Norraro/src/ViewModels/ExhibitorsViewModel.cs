@@ -24,7 +24,7 @@ namespace Norraro.ViewModels
             {
                 if (string.IsNullOrWhiteSpace(NameFilter))
                     return Items;
-                return Items.Where(i => (i.Name ?? "").IndexOf(NameFilter.Trim(), StringComparison.CurrentCultureIgnoreCase) >= 0).ToList();
+                return Items.Where(i => (i.Name ?? "").IndexOf(NameFilter, StringComparison.CurrentCultureIgnoreCase) >= 0).ToList();
             }
         }
 
