@@ -33,7 +33,7 @@ namespace Norraro.Services
                 if (response.IsSuccessStatusCode)
                 {
                     var content = await response.Content.ReadAsStringAsync();
-                    items = JsonConvert.DeserializeObject<List<Arena>>(content);
+                    items = JsonConvert.DeserializeObject<List<Arena>>(content) ?? new List<Arena>();
                 }
             }
             catch (Exception)

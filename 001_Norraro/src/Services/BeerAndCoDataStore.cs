@@ -33,7 +33,7 @@ namespace Norraro.Services
                 if (response.IsSuccessStatusCode)
                 {
                     var content = await response.Content.ReadAsStringAsync();
-                    items = JsonConvert.DeserializeObject<List<BeerAndCoExhibitor>>(content);
+                    items = JsonConvert.DeserializeObject<List<BeerAndCoExhibitor>>(content) ?? new List<BeerAndCoExhibitor>();
                 }
             }
             catch (Exception)

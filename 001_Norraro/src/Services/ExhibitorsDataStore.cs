@@ -34,7 +34,7 @@ namespace Norraro.Services
                 if (response.IsSuccessStatusCode)
                 {
                     var content = await response.Content.ReadAsStringAsync();
-                    items = JsonConvert.DeserializeObject<List<Exhibitor>>(content);
+                    items = JsonConvert.DeserializeObject<List<Exhibitor>>(content) ?? new List<Exhibitor>();
                 }
             }
             catch (Exception)

@@ -33,7 +33,7 @@ namespace Norraro.Services
                 if (response.IsSuccessStatusCode)
                 {
                     var content = await response.Content.ReadAsStringAsync();
-                    items = JsonConvert.DeserializeObject<List<Guest>>(content);
+                    items = JsonConvert.DeserializeObject<List<Guest>>(content) ?? new List<Guest>();
                 }
             }
             catch (Exception)

@@ -161,7 +161,7 @@ namespace Norraro.Services
                 if (response.IsSuccessStatusCode)
                 {
                     var content = await response.Content.ReadAsStringAsync();
-                    items = JsonConvert.DeserializeObject<Dictionary<string, string>>(content);
+                    items = JsonConvert.DeserializeObject<Dictionary<string, string>>(content) ?? new Dictionary<string, string>();
 
                     //Trasformiamo la stringa che contiene gli indirizzi dei siti esterni in una lista
                     if (items.ContainsKey("siti-esterni") == true)

@@ -40,8 +40,8 @@ namespace Norraro.Services
                 {
                     var content = await response.Content.ReadAsStringAsync();
                     // Replaces the list instance, so callers holding the earlier enumerable keep
-                    // the old items; a "null" body would make items null.
-                    items = JsonConvert.DeserializeObject<List<Media>>(content);
+                    // the old items; a "null" body gives an empty list.
+                    items = JsonConvert.DeserializeObject<List<Media>>(content) ?? new List<Media>();
                 }
             }
             catch

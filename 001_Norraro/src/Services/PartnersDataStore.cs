@@ -37,7 +37,7 @@ namespace Norraro.Services
                 {
                     var content = await response.Content.ReadAsStringAsync();
                     // Replaces the list instance; earlier callers keep the old enumerable.
-                    items = JsonConvert.DeserializeObject<List<Partner>>(content);
+                    items = JsonConvert.DeserializeObject<List<Partner>>(content) ?? new List<Partner>();
                 }
             }
             catch (Exception)

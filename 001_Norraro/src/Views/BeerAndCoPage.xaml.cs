@@ -58,9 +58,9 @@ namespace Norraro.Views
 
             #endregion
 
-            // Incremented before each use, so exhibitors fill rows 3, 4, 5 and so on; with three
+            // Incremented before each use, so exhibitors fill rows 2, 3, 4 and so on; with three
             // items that adds three row definitions after the two from XAML.
-            int row = 2;
+            int row = 1;
 
             var accentColor = (Color)Application.Current.Resources["AccentColor"];
             var fontMedium = (OnPlatform<string>)Application.Current.Resources["FontMedium"];

@@ -64,7 +64,7 @@ namespace Norraro.Views
                 companiesGrid.RowDefinitions.RemoveAt(i);
             }
 
-            var companyRow = 2;
+            var companyRow = 1;
 
             // Disegna label aziende presenti
             var accentColor = (Color)Xamarin.Forms.Application.Current.Resources["AccentColor"];
@@ -75,7 +75,7 @@ namespace Norraro.Views
             for (int i = 0; i < viewModel.Items.Count; i++)
             {
                 // The row counter is incremented before use, so with three items the blocks go to
-                // rows 3, 4 and 5.
+                // rows 2, 3 and 4.
                 companyRow++;
                 companiesGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
 
