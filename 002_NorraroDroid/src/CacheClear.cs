@@ -6,7 +6,7 @@ using Xamarin.Forms;
 namespace Norraro.Droid
 {
     /// <summary>
-    /// Clears the web view's cookies and cache database, as MainActivity does at start.
+    /// Clears the web view's cookies and its cache database, webviewCache.db.
     /// </summary>
     public class CacheClear : ICacheClear
     {
