@@ -1,6 +1,7 @@
 namespace Norraro.Views
 {
 	using System;
+	using Norraro.Models;
 	using Norraro.ViewModels;
 	using Xamarin.Forms;
 	using Xamarin.Forms.Xaml;
@@ -27,48 +28,47 @@ namespace Norraro.Views
 
 		private async void VisitareTapped(object sender, EventArgs e)
 		{
-			// Each tile passes a fixed menu number, and these calls are the only place it is set.
-			await RootPage.NavigateFromMenu(7);
+			await RootPage.NavigateFromMenu((int)MenuItemType.Visitare);
 		}
 
 		private async void ProgrammaTapped(object sender, EventArgs e)
 		{
-			await RootPage.NavigateFromMenu(5);
+			await RootPage.NavigateFromMenu((int)MenuItemType.Programma);
 		}
 
 		private async void MappaTapped(object sender, EventArgs e)
 		{
-			await RootPage.NavigateFromMenu(2);
+			await RootPage.NavigateFromMenu((int)MenuItemType.Mappa);
 		}
 
 		private async void EspositoriTapped(object sender, EventArgs e)
 		{
-			await RootPage.NavigateFromMenu(1);
+			await RootPage.NavigateFromMenu((int)MenuItemType.Espositori);
 		}
 		
 		private async void NewsTapped(object sender, EventArgs e)
 		{
-			await RootPage.NavigateFromMenu(4);
+			await RootPage.NavigateFromMenu((int)MenuItemType.News);
 		}
 
 		private async void MediaTapped(object sender, EventArgs e)
 		{
-			await RootPage.NavigateFromMenu(3);
+			await RootPage.NavigateFromMenu((int)MenuItemType.Media);
 		}
 
 		private async void OspitiTapped(object sender, EventArgs e)
 		{
-			await RootPage.NavigateFromMenu(6);
+			await RootPage.NavigateFromMenu((int)MenuItemType.Ospiti);
 		}
 
 		private async void VinumTapped(object sender, EventArgs e)
 		{
-			await RootPage.NavigateFromMenu(8);
+			await RootPage.NavigateFromMenu((int)MenuItemType.Vinum);
 		}
 
 		private async void BeerAndCoTapped(object sender, EventArgs e)
 		{
-			await RootPage.NavigateFromMenu(9);
+			await RootPage.NavigateFromMenu((int)MenuItemType.BeerNCo);
 		}
 	}
 }

@@ -25,8 +25,8 @@ namespace Norraro.Views
             ((NavigationPage)Detail).BarTextColor = Color.White;
 
             MasterBehavior = MasterBehavior.SplitOnPortrait;
-            // Key 0 holds the start page, so a menu id of 0 reuses it instead of building another.
-            MenuPages.Add(0, (NavigationPage)Detail);
+            // The Home key holds the start page, so Home reuses it instead of building another.
+            MenuPages.Add((int)MenuItemType.Home, (NavigationPage)Detail);
         }
 
         /// <summary>
