@@ -17,7 +17,7 @@ namespace Norraro.Views
             InitializeComponent();
 
             // Android gets no title icon.
-            if (Device.RuntimePlatform != "Android")
+            if (Device.RuntimePlatform != Device.Android)
                 NavigationPage.SetTitleIcon(this, "logo_top");
 
             BindingContext = viewModel = new ExhibitorsViewModel();

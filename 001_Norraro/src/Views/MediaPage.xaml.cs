@@ -17,7 +17,7 @@ namespace Norraro.Views
         {
             InitializeComponent();
 
-            if (Device.RuntimePlatform != "Android") {
+            if (Device.RuntimePlatform != Device.Android) {
                 NavigationPage.SetTitleIcon (this, "logo_top");
             }
 

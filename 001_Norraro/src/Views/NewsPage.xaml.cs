@@ -28,7 +28,7 @@ namespace Norraro.Views
             InitializeComponent();
 
             // Imposto logo in alto per iOS
-            if (Device.RuntimePlatform != "Android")
+            if (Device.RuntimePlatform != Device.Android)
             {
                 // On Android the title icon is not set; every other platform shows the "logo_top"
                 // image in the navigation bar.

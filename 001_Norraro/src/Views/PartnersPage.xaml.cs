@@ -14,7 +14,7 @@ namespace Norraro.Views
         {
             InitializeComponent();
             // Android gets no title icon; other platforms show logo_top.
-            if (Device.RuntimePlatform != "Android")
+            if (Device.RuntimePlatform != Device.Android)
                 NavigationPage.SetTitleIcon(this, "logo_top");
 
             BindingContext = viewModel = new PartnersViewModel();

@@ -18,7 +18,7 @@ namespace Norraro.Views
             InitializeComponent();
             // The title icon is set on every platform except Android, so Android keeps the plain
             // navigation bar title.
-            if (Device.RuntimePlatform != "Android")
+            if (Device.RuntimePlatform != Device.Android)
             {
                 NavigationPage.SetTitleIcon(this, "logo_top");
             }
