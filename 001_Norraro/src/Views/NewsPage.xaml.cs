@@ -48,7 +48,7 @@ namespace Norraro.Views
         private async void OnItemSelected(object sender, SelectedItemChangedEventArgs args)
         {
             // Controllo se è stato selezionato un evento
-            if ((args.SelectedItem is News newsTmp))
+            if (args.SelectedItem is News newsTmp)
             {
                 // The detail page receives the item fetched again by Id from NewsDataStore, not
                 // the list's own instance.

@@ -159,23 +159,23 @@ namespace Norraro.Views
                     rootStackLayout.Children.Add(linkStackLayout);
                 }
 
-                var stackLayout = new StackLayout
+                var labelsStackLayout = new StackLayout
                 {
                     Spacing = 0,
                 };
 
-                var tapGestureRecognizer2 = new TapGestureRecognizer();
+                var labelsTapGestureRecognizer = new TapGestureRecognizer();
 
-                tapGestureRecognizer2.Tapped += async (sender, e) => {
+                labelsTapGestureRecognizer.Tapped += async (sender, e) => {
                     await Navigation.PushAsync(new VinumLabelsPage((sender as StackLayout).BindingContext as VinumExhibitor), true);
                 };
 
-                stackLayout.GestureRecognizers.Add(tapGestureRecognizer2);
+                labelsStackLayout.GestureRecognizers.Add(labelsTapGestureRecognizer);
                 // As with the website link, the labels page gets its exhibitor from this
                 // BindingContext.
-                stackLayout.BindingContext = exhibitor;
+                labelsStackLayout.BindingContext = exhibitor;
 
-                stackLayout.Children.Add(new Label
+                labelsStackLayout.Children.Add(new Label
                 {
                     Text = "ETICHETTE PRESENTI",
                     TextColor = accentColor,
@@ -185,7 +185,7 @@ namespace Norraro.Views
                     Margin = new Thickness(0, 12, 0, 0)
                 });
 
-                rootStackLayout.Children.Add(stackLayout);
+                rootStackLayout.Children.Add(labelsStackLayout);
 
                 // The divider goes only between blocks, never after the last one.
                 if (i < viewModel.Items.Count - 1)
